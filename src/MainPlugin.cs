@@ -11,8 +11,6 @@ using RoR2;
 using R2API;
 using R2API.Networking;
 using R2API.Utils;
-using UnityEngine.Networking;
-using UnityEngine.SceneManagement;
 using EntityStates;
 using RoR2.Skills;
 using DBZUtils;

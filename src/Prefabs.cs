@@ -1,11 +1,8 @@
 using RoR2;
-using RoR2.Hologram;
 using RoR2.Skills;
 using UnityEngine;
-using R2API.Networking.Interfaces;
-using UnitySkillTemplate;
 using System.Runtime.CompilerServices;
-using DBZUtilities;
+using DBZUtils;
 
 namespace Caulifla
 {
