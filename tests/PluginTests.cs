@@ -117,7 +117,7 @@ namespace Tests
 			SkillLocator skills = body.GetComponent<SkillLocator>();
 			Assert.Equal(
 				new[] { ("CAULIFLA_M1", typeof(DBZMeleeSkillState)), ("DBZ_CRUSHCANNON_SKILL_NAME", typeof(ChargeProjectileChargeStateRed)), ("DBZ_KICHARGE_NAME", typeof(BaseKiState)), ("DBZ_RAYBLAST_SKILL_NAME", typeof(RayBlastState)) },
-				new[] { skills.primary, skills.secondary, skills.utility, skills.special }.Select(slot => (Game.Skill(slot).skillNameToken, Game.Skill(slot).activationState.stateType)));
+				new[] { skills.primary, skills.secondary, skills.utility, skills.special }.Select(Game.Skill).Select(skill => (skill.skillNameToken, skill.activationState.stateType)));
 			Assert.True(Game.Skill(skills.utility).isKiCharge);
 			Assert.Equal("Primary", Language.GetString("CAULIFLA_M1"));
 
@@ -144,9 +144,11 @@ namespace Tests
 
 			SkillLocator skills = body.GetComponent<SkillLocator>();
 			Assert.Equal(typeof(DBZMeleeSkillState), Game.Skill(skills.primary).activationState.stateType);
-			Assert.Equal((typeof(DoubleCrushCast), "Weapon", 0.2f), (Game.Skill(skills.secondary).activationState.stateType, Game.Skill(skills.secondary).activationStateMachineName, Game.Skill(skills.secondary).kiCost));
+			DBZSkillDef secondary = Game.Skill(skills.secondary);
+			Assert.Equal((typeof(DoubleCrushCast), "Weapon", 0.2f), (secondary.activationState.stateType, secondary.activationStateMachineName, secondary.kiCost));
 			Assert.Equal(typeof(BaseKiState), Game.Skill(skills.utility).activationState.stateType);
-			Assert.Equal((typeof(CrushStream), 0.55f), (Game.Skill(skills.special).activationState.stateType, Game.Skill(skills.special).kiCost));
+			DBZSkillDef special = Game.Skill(skills.special);
+			Assert.Equal((typeof(CrushStream), 0.55f), (special.activationState.stateType, special.kiCost));
 		}
 
 		[Fact]
