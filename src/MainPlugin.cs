@@ -61,13 +61,13 @@ namespace Caulifla
             // builders reads them.
             Assets.PopulateAssets();
             Prefabs.CreatePrefabs();
+            // This runs before both skill setups, so AddPrimary's name for the CAULIFLA_M1 token
+            // replaces the generic one added here.
+            RegisterStates();
             // The base survivor is built before the powerup form, so the powerup's sort position
             // of desiredSortPosition + 0.1 places it right after the base fighter.
             CreateSurvivor();
             CreatePowerupSurvivor("cauliflaSSJ", SURVIVORNAME2, SURVIVORNAMEKEY2, 2f);
-            // This runs after both skill setups, so its value for the CAULIFLA_M1 token is added
-            // after the one from AddPrimary.
-            RegisterStates();
             Hook.Hooks();
         }
         #endregion
@@ -178,7 +178,7 @@ namespace Caulifla
                 bossItemCoefficient = config.Bind<float>(new ConfigDefinition("Powerup: Boss Item", "Coefficient"), 0.003f, new ConfigDescription("")).Value,
                 redItemCoefficient = config.Bind<float>(new ConfigDefinition("Powerup: Red Item", "Coefficient"), 0.0035f, new ConfigDescription("")).Value,
                 lunarItemMaxCoefficient = config.Bind<float>(new ConfigDefinition("Powerup: Lunar Item Max Coefficient", "Coefficient"), 0.004f, new ConfigDescription("Random chance between 0 and this value.")).Value,
-                moddedTierItemCoefficient = config.Bind<float>(new ConfigDefinition("Powerup: Ki Spent", "Coefficient"), 0.0025f, new ConfigDescription("")).Value,
+                moddedTierItemCoefficient = config.Bind<float>(new ConfigDefinition("Powerup: Modded Tier Item", "Coefficient"), 0.0025f, new ConfigDescription("")).Value,
 
                 //Per damage
                 baseDamageDealtCoefficient = config.Bind<float>(new ConfigDefinition("Powerup: Damage Dealt", "Coefficient"), 0.0000005f, new ConfigDescription("FinalValue = xDamageDealt * baseDamageCoefficient * powerupCount. Item procs count towards powerup gains.")).Value,
@@ -346,7 +346,7 @@ namespace Caulifla
                 bossItemCoefficient = config.Bind<float>(new ConfigDefinition("Powerup: Boss Item", "Coefficient"), 0.003f, new ConfigDescription("")).Value,
                 redItemCoefficient = config.Bind<float>(new ConfigDefinition("Powerup: Red Item", "Coefficient"), 0.0035f, new ConfigDescription("")).Value,
                 lunarItemMaxCoefficient = config.Bind<float>(new ConfigDefinition("Powerup: Lunar Item Max Coefficient", "Coefficient"), 0.004f, new ConfigDescription("Random chance between 0 and this value.")).Value,
-                moddedTierItemCoefficient = config.Bind<float>(new ConfigDefinition("Powerup: Ki Spent", "Coefficient"), 0.0025f, new ConfigDescription("")).Value,
+                moddedTierItemCoefficient = config.Bind<float>(new ConfigDefinition("Powerup: Modded Tier Item", "Coefficient"), 0.0025f, new ConfigDescription("")).Value,
 
                 //Per damage
                 baseDamageDealtCoefficient = config.Bind<float>(new ConfigDefinition("Powerup: Damage Dealt", "Coefficient"), 0.0000005f, new ConfigDescription("FinalValue = xDamageDealt * baseDamageCoefficient * powerupCount. Item procs count towards powerup gains.")).Value,
@@ -580,8 +580,8 @@ namespace Caulifla
             DBZSkillDef dbzSkill = ScriptableObject.CreateInstance<DBZSkillDef>();
 
             #region rapidfire config
-            // This is added during skill setup, before RegisterStates adds the same token with
-            // another value.
+            // This is added during skill setup, after RegisterStates added the same token with a
+            // generic value, so this name is the one shown.
             LanguageAPI.Add("CAULIFLA_M1", "Rampage");
             #endregion
 

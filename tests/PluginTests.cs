@@ -26,7 +26,7 @@ namespace Tests
 		{
 			string folder = Path.Combine(Path.GetTempPath(), "caulifla-tests-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(folder);
-			File.WriteAllText(Path.Combine(folder, "Caulifla (SSJ2)Body.cfg"), "[Powerup: Stat Multiplier]\nMultiplier = 2.5\n\n[Hidden Survivor]\nHidden = false\n");
+			File.WriteAllText(Path.Combine(folder, "Caulifla (SSJ2)Body.cfg"), "[Powerup: Stat Multiplier]\nMultiplier = 2.5\n\n[Hidden Survivor]\nHidden = false\n\n[Powerup: Modded Tier Item]\nCoefficient = 0.005\n");
 			Paths.ConfigPath = folder;
 			CultureInfo culture = CultureInfo.CurrentCulture;
 			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
@@ -119,7 +119,7 @@ namespace Tests
 				new[] { ("CAULIFLA_M1", typeof(DBZMeleeSkillState)), ("DBZ_CRUSHCANNON_SKILL_NAME", typeof(ChargeProjectileChargeStateRed)), ("DBZ_KICHARGE_NAME", typeof(BaseKiState)), ("DBZ_RAYBLAST_SKILL_NAME", typeof(RayBlastState)) },
 				new[] { skills.primary, skills.secondary, skills.utility, skills.special }.Select(Game.Skill).Select(skill => (skill.skillNameToken, skill.activationState.stateType)));
 			Assert.True(Game.Skill(skills.utility).isKiCharge);
-			Assert.Equal("Primary", Language.GetString("CAULIFLA_M1"));
+			Assert.Equal("Rampage", Language.GetString("CAULIFLA_M1"));
 
 			Transform model = body.GetComponent<ModelLocator>().modelBaseTransform.GetChild(0);
 			Assert.Equal(new Vector3(0f, 0.4f, 0f), model.localPosition);
@@ -163,6 +163,8 @@ namespace Tests
 			Assert.Contains("Multiplier = 2.5", powerup);
 			Assert.Contains("Hidden = false", powerup);
 			Assert.Contains("[Powerup: Ki Spent]\nCoefficient = 0.0025", powerup.Replace("\r\n", "\n"));
+			DBZSurvivorDef.PowerupMemory memory = DBZSurvivorCatalog.GetDBZSurvivorDef("CAULIFLA2_NAME").memory;
+			Assert.Equal((0.0025f, 0.005f), (memory.spentKiCoefficient, memory.moddedTierItemCoefficient));
 
 			string baseFile = File.ReadAllText(Path.Combine(Game.ConfigFolder, "CauliflaBody.cfg")).Replace("\r\n", "\n");
 			Assert.Contains("[Powerup: Required Kills For Bonus Gain]\nKills = 100", baseFile);
