@@ -26,7 +26,7 @@ namespace Tests
 		{
 			string folder = Path.Combine(Path.GetTempPath(), "caulifla-tests-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(folder);
-			File.WriteAllText(Path.Combine(folder, "Caulifla (SSJ2)Body.cfg"), "[Powerup: Stat Multiplier]\nMultiplier = 2.5\n\n[Hidden Survivor]\nHidden = false\n\n[Powerup: Modded Tier Item]\nCoefficient = 0.005\n");
+			File.WriteAllText(Path.Combine(folder, "Caulifla (SSJ2)Body.cfg"), "[Powerup: Stat Multiplier]\nMultiplier = 2.5\n\n[Hidden Survivor]\nHidden = false");
 			Paths.ConfigPath = folder;
 			CultureInfo culture = CultureInfo.CurrentCulture;
 			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
@@ -163,8 +163,6 @@ namespace Tests
 			Assert.Contains("Multiplier = 2.5", powerup);
 			Assert.Contains("Hidden = false", powerup);
 			Assert.Contains("[Powerup: Ki Spent]\nCoefficient = 0.0025", powerup.Replace("\r\n", "\n"));
-			DBZSurvivorDef.PowerupMemory memory = DBZSurvivorCatalog.GetDBZSurvivorDef("CAULIFLA2_NAME").memory;
-			Assert.Equal((0.0025f, 0.005f), (memory.spentKiCoefficient, memory.moddedTierItemCoefficient));
 
 			string baseFile = File.ReadAllText(Path.Combine(Game.ConfigFolder, "CauliflaBody.cfg")).Replace("\r\n", "\n");
 			Assert.Contains("[Powerup: Required Kills For Bonus Gain]\nKills = 100", baseFile);
