@@ -26,7 +26,7 @@ namespace Tests
 		{
 			string folder = Path.Combine(Path.GetTempPath(), "caulifla-tests-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(folder);
-			File.WriteAllText(Path.Combine(folder, "Caulifla (SSJ2)Body.cfg"), "[Powerup: Stat Multiplier]\nMultiplier = 2.5\n\n[Hidden Survivor]\nHidden = false");
+			File.WriteAllText(Path.Combine(folder, "Caulifla (SSJ2)Body.cfg"), "[Powerup: Stat Multiplier]\nMultiplier = 2.5\n\n[Hidden Survivor]\nHidden = false\n");
 			Paths.ConfigPath = folder;
 			CultureInfo culture = CultureInfo.CurrentCulture;
 			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
