@@ -519,10 +519,10 @@ namespace Caulifla
 
             skillLocator.secondary = skillLocator.gameObject.AddComponent<GenericSkill>(); //adds genericskill component to the skillLocator
 
-            SkillFamily specialFamily = ScriptableObject.CreateInstance<SkillFamily>();
-            specialFamily.variants = new SkillFamily.Variant[1];
+            SkillFamily secondaryFamily = ScriptableObject.CreateInstance<SkillFamily>();
+            secondaryFamily.variants = new SkillFamily.Variant[1];
 
-            R2API.Utils.Reflection.SetFieldValue(skillLocator.secondary, "_skillFamily", specialFamily);
+            R2API.Utils.Reflection.SetFieldValue(skillLocator.secondary, "_skillFamily", secondaryFamily);
             SkillFamily skillFamily = skillLocator.secondary.skillFamily;
 
             //Assigns several fields of the first variant
@@ -655,10 +655,10 @@ namespace Caulifla
 
             skillLocator.secondary = skillLocator.gameObject.AddComponent<GenericSkill>(); //adds genericskill component to the skillLocator
 
-            SkillFamily specialFamily = ScriptableObject.CreateInstance<SkillFamily>();
-            specialFamily.variants = new SkillFamily.Variant[1];
+            SkillFamily secondaryFamily = ScriptableObject.CreateInstance<SkillFamily>();
+            secondaryFamily.variants = new SkillFamily.Variant[1];
 
-            R2API.Utils.Reflection.SetFieldValue(skillLocator.secondary, "_skillFamily", specialFamily);
+            R2API.Utils.Reflection.SetFieldValue(skillLocator.secondary, "_skillFamily", secondaryFamily);
             SkillFamily skillFamily = skillLocator.secondary.skillFamily;
 
             //Assigns several fields of the first variant
