@@ -83,11 +83,10 @@ namespace Caulifla
             SurvivorDef survivorDef = null;
             // survivorDef is filled through the ref argument and is used further down for colour,
             // display prefab and sort position.
-            CharacterBody char1 = DBZSurvivors.SetupNewDBZSurvivor(modelPrefab, "Caulifla", ref survivorDef);
+            CharacterBody char1 = DBZSurvivors.SetupNewDBZSurvivor(modelPrefab, SURVIVORNAME, ref survivorDef);
 
-            // This must stay equal to SURVIVORNAME + "Body" so it matches the first entry of
-            // powerupBodyList.
-            char1.name = "CauliflaBody";
+            // This matches the first entry of powerupBodyList.
+            char1.name = SURVIVORNAME + "Body";
             char1.baseNameToken = SURVIVORNAMEKEY + "_NAME";
             char1.subtitleNameToken = SURVIVORNAMEKEY + "_SUBTITLE";
             char1.bodyFlags = CharacterBody.BodyFlags.ImmuneToExecutes;
