@@ -137,7 +137,7 @@ namespace Caulifla
             // the same offset so both forms sit at the same height.
             char1.GetComponent<ModelLocator>().modelBaseTransform.GetChild(0).localPosition = new Vector3(0, 0.4f, 0f);
 
-            #region monster reminder (VOs)
+            #region DBZ survivor def (VOs)
             DBZSurvivorDef dbzDef = ScriptableObject.CreateInstance<DBZSurvivorDef>();
 
             dbzDef.attackVO = Sounds.Play_Caulifla_Attack;
@@ -303,7 +303,7 @@ namespace Caulifla
             // spawn state.
             machine.initialStateType = new SerializableEntityStateType(typeof(BasePowerupSpawnState));
 
-            #region monster reminder (VOs)
+            #region DBZ survivor def (VOs)
             DBZSurvivorDef dbzDef = ScriptableObject.CreateInstance<DBZSurvivorDef>();
 
             dbzDef.config = config;
@@ -567,7 +567,7 @@ namespace Caulifla
             AddSpecial(skillLocator);
         }
 
-        #region World
+        #region base
 
         /// <summary>
         /// Stock, recharge and required stock are all zero, so activation never waits on a charge.
@@ -578,7 +578,7 @@ namespace Caulifla
 
             DBZSkillDef dbzSkill = ScriptableObject.CreateInstance<DBZSkillDef>();
 
-            #region rapidfire config
+            #region primary name
             // This is added during skill setup, after RegisterStates added the same token with a
             // generic value, so this name is the one shown.
             LanguageAPI.Add("CAULIFLA_M1", "Rampage");
